@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GameOverManager : MonoBehaviour {
+    public void OnClickHomeButton() {
+        GameManager.instance.Restart();
+    }
+
+    public void OnClickReplayButton() {
+        GameManager.instance.Replay();
+    }
+}
