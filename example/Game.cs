@@ -80,7 +80,7 @@ public static class Game {
                 return 1;
             case "touch":
             case "leave":
-                return Contact(name, names.Length > 1 ? GameObject.Find(names[1]) : GameObject.FindGameObjectWithTag("Player"), command == "touch");
+                return Contact(Find(name), Find(names.Length > 1 ? names[1] : "Player"), command == "touch");
             case "event":
                 if (!animationEvents.Contains(name)) {
                     return -1;
@@ -109,8 +109,12 @@ public static class Game {
     }
 
     // Both objects get the contact message: a trigger's when either collider is a trigger.
-    private static int Contact (string name, GameObject other, bool enter) {
-        GameObject first = name == null ? null : GameObject.Find(name);
+    // A level's things are tagged with their names; the hero is tagged Player.
+    private static GameObject Find (string tag) {
+        return tag == null ? null : GameObject.FindGameObjectWithTag(tag);
+    }
+
+    private static int Contact (GameObject first, GameObject other, bool enter) {
         if (first == null || other == null) {
             return -1;
         }
