@@ -132,7 +132,7 @@ public static class Game {
     }
 
     // A frame, then the hero's animator controller, which the project lacks: Walk on the ground, else Jump.
-    public static void Frame () {
+    private static void Frame () {
         Engine.Frame(frameSeconds);
         GameObject hero = GameObject.FindGameObjectWithTag("Player");
         if (hero != null) {
