@@ -108,12 +108,12 @@ public static class Game {
         }
     }
 
-    // Both objects get the contact message: a trigger's when either collider is a trigger.
     // A level's things are tagged with their names; the hero is tagged Player.
     private static GameObject Find (string tag) {
         return tag == null ? null : GameObject.FindGameObjectWithTag(tag);
     }
 
+    // Both objects get the contact message: a trigger's when either collider is a trigger.
     private static int Contact (GameObject first, GameObject other, bool enter) {
         if (first == null || other == null) {
             return -1;
