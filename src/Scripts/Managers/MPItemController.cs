@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class MPItemController : MonoBehaviour {
     public const string keyMPItem = "key_mp_item";
-    private const int defaultHpItem = 1;
+    private const int defaultMpItem = 1;
     private const int mpPerItem = 34;
 
     public GameObject mpQty;
@@ -14,7 +14,7 @@ public class MPItemController : MonoBehaviour {
     private int mpItem;
 
     void Awake () {
-        mpItem = PlayerPrefs.GetInt(keyMPItem, defaultHpItem);
+        mpItem = PlayerPrefs.GetInt(keyMPItem, defaultMpItem);
         mpManager = GameObject.Find("Canvas/HUDPanel/MP").GetComponent<MPManager>();
     }
 
