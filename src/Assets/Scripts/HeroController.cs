@@ -505,22 +505,22 @@ public class HeroController : MonoBehaviour
         }
         else
         {
-            float ap;
+            float attackerX;
             if (other.gameObject.tag.Equals("Fire"))
             {
-                ap = other.transform.position.x;
+                attackerX = other.transform.position.x;
                 eff.Enable(this.transform, other.transform);
             }
             else
             {
-                ap = other.transform.parent.position.x;
+                attackerX = other.transform.parent.position.x;
                 eff.Enable(this.transform, other.transform.parent);
             }
 
             if (Camera.main.transform.position.x - 2.3f < this.transform.position.x
                            && Camera.main.transform.position.x + 2.3f > this.transform.position.x)
             {
-                if (ap > this.transform.position.x)
+                if (attackerX > this.transform.position.x)
                 {
                     this.transform.position = new Vector2(this.transform.position.x - 0.1f, this.transform.position.y);
                 }
