@@ -14,8 +14,8 @@ public class HPMPFiller : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        hpManager.HP = 100;
-        mpManager.MP = 100;
+        hpManager.HP = HPManager.maxHP;
+        mpManager.MP = MPManager.maxMP;
     }
 
 }

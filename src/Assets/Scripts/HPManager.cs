@@ -31,7 +31,7 @@ public class HPManager : MonoBehaviour
 
     private void RefreshHPProgress()
     {
-        hpProgress.sizeDelta = new Vector2(hp / 100f * maxWidth, hpProgress.sizeDelta.y);
+        hpProgress.sizeDelta = new Vector2(hp / (float)maxHP * maxWidth, hpProgress.sizeDelta.y);
     }
 
 

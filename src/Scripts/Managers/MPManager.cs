@@ -22,7 +22,7 @@ public class MPManager : MonoBehaviour {
     }
 
     private void RefreshMPProgress () {
-        mpProgress.sizeDelta = new Vector2((mp / 100f) * maxWidth, mpProgress.sizeDelta.y);
+        mpProgress.sizeDelta = new Vector2((mp / (float)maxMP) * maxWidth, mpProgress.sizeDelta.y);
         mark1.SetActive(mp >= 33);
         mark2.SetActive(mp >= 66);
         mark3.SetActive(mp == maxMP);
