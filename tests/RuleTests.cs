@@ -4,7 +4,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-// The rules, branches and error paths that the jobs rest on, where no job's test takes that path.
+// The rules, branches and error paths that the game rests on, where no test in GameTests takes that path.
 public class RuleTests : Play {
     [Fact]
     public void HPAndMPStayWithinZeroAndAHundred () {

@@ -3,8 +3,8 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-// One test for each job of the game, as a player runs it from the start.
-public class JobTests : Play {
+// One test for each thing the game does, as a player runs it from the start.
+public class GameTests : Play {
     [Fact]
     public void NewGameTellsTheFirstStoryThenStartsLevelOneAfresh () {
         PlayerPrefs.SetInt(LevelManager.keyLevelNumber, 3);
